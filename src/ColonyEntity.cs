@@ -1,0 +1,112 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+/// <summary>Stores city stats and sectors</summary>
+public class ColonyEntity {
+    public string name = "Loremips";
+
+    public int basePopulation = 20;
+
+    public int baseFoodProduction = 10;
+    public int baseFoodUsage = 10;
+
+    public int baseGoodsProduction = 10;
+    public int baseGoodsUsage = 10;
+
+    public int startingHappiness = 80;
+    public int happinessEventModifier = 0;
+
+    public Dictionary<ColonySector, SectorableEntity> sectors = new Dictionary<ColonySector, SectorableEntity>();
+
+    public int FoodProduction {
+        get {
+            var foodProduction = baseFoodProduction;
+            foreach (var colonyOfDistrictSingle in sectors) {
+                if (colonyOfDistrictSingle.Value is DistrictSingleEntity) {
+                    foodProduction += ((DistrictSingleEntity)colonyOfDistrictSingle.Value).FoodProduction;
+                }
+            }
+
+            return foodProduction;
+        }
+    }
+
+    public int FoodUsage {
+        get {
+            var foodUsage = baseFoodUsage;
+            foreach (var colonyOfDistrictSingle in sectors) {
+                if (colonyOfDistrictSingle.Value is DistrictSingleEntity) {
+                    foodUsage += ((DistrictSingleEntity)colonyOfDistrictSingle.Value).FoodConsumpion;
+                }
+            }
+
+            return foodUsage;
+        }
+    }
+
+    public int GoodsProduction {
+        get {
+            var goodsProduction = baseGoodsProduction;
+            foreach (var colonyOfDistrictSingle in sectors) {
+                if (colonyOfDistrictSingle.Value is DistrictSingleEntity) {
+                    goodsProduction += ((DistrictSingleEntity)colonyOfDistrictSingle.Value).GoodsProduction;
+                }
+            }
+
+            return goodsProduction;
+        }
+    }
+
+    public int GoodsUsage {
+        get {
+            var goodsUsage = baseGoodsUsage;
+            foreach (var colonyOfDistrictSingle in sectors) {
+                if (colonyOfDistrictSingle.Value is DistrictSingleEntity) {
+                    goodsUsage += ((DistrictSingleEntity)colonyOfDistrictSingle.Value).GoodsConsumpion;
+                }
+            }
+
+            return goodsUsage;
+        }
+    }
+
+    /// <summary>
+    /// Each part is recomputed on every read from the current sectors.
+    /// </summary>
+    public int Happiness { get { return startingHappiness + PeopleHappiness + happinessEventModifier + GoodsHappiness + FoodHappiness; } }
+    public int PeopleHappiness {
+        get {
+            var peopleHappiness = 0;
+            foreach (var colonyOfDistrictSingle in sectors) {
+                if (colonyOfDistrictSingle.Value is DistrictSingleEntity) {
+                    // Sums goods consumption across districts, not happiness; e.g. 25 consumed
+                    // adds 2 after integer division.
+                    peopleHappiness += ((DistrictSingleEntity)colonyOfDistrictSingle.Value).GoodsConsumpion;
+                }
+            }
+
+            return peopleHappiness /10;
+        }
+    }
+    public int GoodsHappiness {
+        // Balance scores 50 per full ratio minus 50, capped to -100..10; e.g. 15 produced over 10
+        // used gives 25, clamped to 10. Zero usage divides by zero in float.
+        get { return Mathf.Clamp((int) (((float)GoodsProduction / (float)GoodsUsage) * 50 - 50), -100, 10 ); }
+    } 
+    public int FoodHappiness {
+        get { return Mathf.Clamp((int)(((float)FoodProduction / (float)FoodUsage) * 50 - 50), -100, 10); }
+    }
+
+    public int Population {
+        get {
+            var pop = basePopulation;
+            foreach (var colonyEntry in sectors) {
+                if (colonyEntry.Value is DistrictSingleEntity) {
+                    pop += ((DistrictSingleEntity)colonyEntry.Value).DwellerCount;
+                }
+            }
+
+            return pop;
+        }
+    }
+}
