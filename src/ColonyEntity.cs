@@ -79,9 +79,7 @@ public class ColonyEntity {
             var peopleHappiness = 0;
             foreach (var colonyOfDistrictSingle in sectors) {
                 if (colonyOfDistrictSingle.Value is DistrictSingleEntity) {
-                    // Sums goods consumption across districts, not happiness; e.g. 25 consumed
-                    // adds 2 after integer division.
-                    peopleHappiness += ((DistrictSingleEntity)colonyOfDistrictSingle.Value).GoodsConsumpion;
+                    peopleHappiness += ((DistrictSingleEntity)colonyOfDistrictSingle.Value).Happiness;
                 }
             }
 

@@ -106,7 +106,7 @@ public class ColonyMaintainer : Singleton<ColonyMaintainer> {
                 if (!districtSingle.origin.isPolice) {
                     todayEvents.Add(new ColonyEvent(ColonyEventType.DistrictDestroyed, sector, dwellerData));
                 }
-            } else if (districtSingle.origin.isPolice && dwellerData.infectedChance <= 0) {
+            } else if (districtSingle.origin.isPolice && dwellerData.crimeChance <= 0) {
                 districtSingle.dwellers.Add(dwellerData);
                 todayEvents.Add(new ColonyEvent(ColonyEventType.NotGuiltyInJail, sector, dwellerData));
             } else if (districtSingle.origin.baseGoodsProduction > 0 && dwellerData.allergicToGoodsProduction) {

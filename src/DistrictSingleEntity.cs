@@ -47,9 +47,7 @@ public class DistrictSingleEntity : SectorableEntity {
             var production = origin.baseFoodProduction;
             if (production == -1) return 0;
 
-            // Food output adds the field's goods bonus, not its food bonus, so a water-rich field
-            // lowers a farm's food by 1 per dweller.
-            var fieldBonus = field != null ? field.bonusGoodsProduction : 0;
+            var fieldBonus = field != null ? field.bonusFoodProduction : 0;
             foreach (var dweller in dwellers) {
                 production += dweller.foodProduction + fieldBonus;
             }
