@@ -30,3 +30,20 @@ public static class Colony {
         return (DistrictSingleEntity)maintainer.colony.sectors[sector];
     }
 }
+
+public static class Office {
+    public static OfficeScene Play(params string[] commands) {
+        var scene = OfficeScene.Build();
+        foreach (var command in commands) {
+            scene.Execute(command);
+        }
+        return scene;
+    }
+
+    /// <summary>
+    /// Day 1 with the curtains open and the first applicant at the window.
+    /// </summary>
+    public static OfficeScene Opened() {
+        return Play("letter", "click curtain", "wait 2");
+    }
+}
