@@ -9,7 +9,7 @@ namespace UnityEngine {
     public class Object {
         internal bool destroyed;
 
-        public virtual string name { get; set; }
+        public string name { get; set; }
 
         /// <summary>
         /// As in Unity, a destroyed object compares equal to null.
@@ -99,8 +99,6 @@ namespace UnityEngine {
     public class Component : Object {
         public GameObject gameObject { get; internal set; }
         public Transform transform { get { return gameObject.transform; } }
-
-        public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
 
         public T GetComponent<T>() {
             return gameObject.GetComponent<T>();
