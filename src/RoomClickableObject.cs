@@ -24,7 +24,7 @@ public class RoomClickableObject : MonoBehaviour, IPointerEnterHandler, IPointer
     public void OnPointerEnter(PointerEventData eventData) {
         // Stops any running fade so two coroutines never fight over the alpha.
         if (glowingCoroutine != null) {
-            StopCoroutine(glowingCoroutine);
+            StopAllCoroutines();
         }
 
         glowingCoroutine = StartCoroutine(SetGlowStatusCoroutine(true, 2f));
@@ -32,7 +32,7 @@ public class RoomClickableObject : MonoBehaviour, IPointerEnterHandler, IPointer
 
     public void OnPointerExit(PointerEventData eventData) {
         if (glowingCoroutine != null) {
-            StopCoroutine(glowingCoroutine);
+            StopAllCoroutines();
         }
 
         glowingCoroutine = StartCoroutine(SetGlowStatusCoroutine(false, 2f));
