@@ -132,7 +132,7 @@ public class DwellerEntity {
     /// Builds a multi-line text from stats, one sentence per matching threshold; thresholds
     /// overlap, so a value of 4 adds both the "interested" and the "is" lines.
     /// </summary>
-    public string GenerateAnal() {
+    public string GenerateAnalysis() {
         string description = string.Empty;
         // Any sex value other than "M", including null, gets the female wording.
         string subject = (sex == "M") ? "He" : "She";

@@ -80,7 +80,7 @@ public class PCController : MonoBehaviour {
             debugAnalyze.text = string.Empty;
         } else {
             analyzeInput.text = dweller.firstName + " " + dweller.lastName;
-            debugAnalyze.text = dweller.GenerateAnal();
+            debugAnalyze.text = dweller.GenerateAnalysis();
         }
     }
 }

@@ -88,7 +88,7 @@ public class JobTests {
 
         var analyze = scene.Execute("tab 2");
         Assert.Contains("Computer/Analyze/Name: [" + applicant.firstName + " " + applicant.lastName + "]\n", analyze);
-        Assert.Contains("Computer/Analyze/Analysis: " + applicant.GenerateAnal().TrimEnd('\n').Replace("\n", " | ") + "\n", analyze);
+        Assert.Contains("Computer/Analyze/Analysis: " + applicant.GenerateAnalysis().TrimEnd('\n').Replace("\n", " | ") + "\n", analyze);
         Assert.DoesNotContain("Not found", analyze);
         for (var tab = 0; tab < 3; tab++) {
             scene.Execute("tab " + tab);
