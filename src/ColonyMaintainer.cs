@@ -164,8 +164,8 @@ public class ColonyMaintainer : Singleton<ColonyMaintainer> {
 
         // historyEvents holds newest first, so the feed lists the latest day at the top and never
         // includes today's unfired events.
-        foreach (var coloniaEvent in historyEvents) {
-            result += coloniaEvent.ToNewsText() + "\n";
+        foreach (var colonyEvent in historyEvents) {
+            result += colonyEvent.ToNewsText() + "\n";
         }
 
         if (result == string.Empty) {
@@ -176,11 +176,11 @@ public class ColonyMaintainer : Singleton<ColonyMaintainer> {
     }
 
     public void FireNightEvent() {
-        foreach (var coloniaEvent in todayEvents) {
-            coloniaEvent.FireEvent();
+        foreach (var colonyEvent in todayEvents) {
+            colonyEvent.FireEvent();
             // Inserting at the front reverses each day's order, so the last stamped event of a day
             // appears first.
-            historyEvents.Insert(0, coloniaEvent);
+            historyEvents.Insert(0, colonyEvent);
         }
 
         todayEvents.Clear();
