@@ -21,9 +21,9 @@ public class ColonyEntity {
     public int FoodProduction {
         get {
             var foodProduction = baseFoodProduction;
-            foreach (var colonyOfDistrictSingle in sectors) {
-                if (colonyOfDistrictSingle.Value is DistrictSingleEntity) {
-                    foodProduction += ((DistrictSingleEntity)colonyOfDistrictSingle.Value).FoodProduction;
+            foreach (var colonyEntry in sectors) {
+                if (colonyEntry.Value is DistrictSingleEntity) {
+                    foodProduction += ((DistrictSingleEntity)colonyEntry.Value).FoodProduction;
                 }
             }
 
@@ -34,9 +34,9 @@ public class ColonyEntity {
     public int FoodUsage {
         get {
             var foodUsage = baseFoodUsage;
-            foreach (var colonyOfDistrictSingle in sectors) {
-                if (colonyOfDistrictSingle.Value is DistrictSingleEntity) {
-                    foodUsage += ((DistrictSingleEntity)colonyOfDistrictSingle.Value).FoodConsumpion;
+            foreach (var colonyEntry in sectors) {
+                if (colonyEntry.Value is DistrictSingleEntity) {
+                    foodUsage += ((DistrictSingleEntity)colonyEntry.Value).FoodConsumpion;
                 }
             }
 
@@ -47,9 +47,9 @@ public class ColonyEntity {
     public int GoodsProduction {
         get {
             var goodsProduction = baseGoodsProduction;
-            foreach (var colonyOfDistrictSingle in sectors) {
-                if (colonyOfDistrictSingle.Value is DistrictSingleEntity) {
-                    goodsProduction += ((DistrictSingleEntity)colonyOfDistrictSingle.Value).GoodsProduction;
+            foreach (var colonyEntry in sectors) {
+                if (colonyEntry.Value is DistrictSingleEntity) {
+                    goodsProduction += ((DistrictSingleEntity)colonyEntry.Value).GoodsProduction;
                 }
             }
 
@@ -60,9 +60,9 @@ public class ColonyEntity {
     public int GoodsUsage {
         get {
             var goodsUsage = baseGoodsUsage;
-            foreach (var colonyOfDistrictSingle in sectors) {
-                if (colonyOfDistrictSingle.Value is DistrictSingleEntity) {
-                    goodsUsage += ((DistrictSingleEntity)colonyOfDistrictSingle.Value).GoodsConsumpion;
+            foreach (var colonyEntry in sectors) {
+                if (colonyEntry.Value is DistrictSingleEntity) {
+                    goodsUsage += ((DistrictSingleEntity)colonyEntry.Value).GoodsConsumpion;
                 }
             }
 
@@ -77,9 +77,9 @@ public class ColonyEntity {
     public int PeopleHappiness {
         get {
             var peopleHappiness = 0;
-            foreach (var colonyOfDistrictSingle in sectors) {
-                if (colonyOfDistrictSingle.Value is DistrictSingleEntity) {
-                    peopleHappiness += ((DistrictSingleEntity)colonyOfDistrictSingle.Value).Happiness;
+            foreach (var colonyEntry in sectors) {
+                if (colonyEntry.Value is DistrictSingleEntity) {
+                    peopleHappiness += ((DistrictSingleEntity)colonyEntry.Value).Happiness;
                 }
             }
 
