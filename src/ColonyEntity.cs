@@ -89,10 +89,10 @@ public class ColonyEntity {
     public int GoodsHappiness {
         // Balance scores 50 per full ratio minus 50, capped to -100..10; e.g. 15 produced over 10
         // used gives 25, clamped to 10. Zero usage divides by zero in float.
-        get { return Mathf.Clamp((int) (((float)GoodsProduction / (float)GoodsUsage) * 50 - 50), -100, 10 ); }
+        get { return Mathf.Clamp((int) (((float)GoodsProduction / GoodsUsage) * 50 - 50), -100, 10 ); }
     } 
     public int FoodHappiness {
-        get { return Mathf.Clamp((int)(((float)FoodProduction / (float)FoodUsage) * 50 - 50), -100, 10); }
+        get { return Mathf.Clamp((int)(((float)FoodProduction / FoodUsage) * 50 - 50), -100, 10); }
     }
 
     public int Population {
