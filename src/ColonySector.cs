@@ -11,7 +11,7 @@ public class ColonySector {
     public string RowLetter { get { return ((RowLetters)Row).ToString(); } }
     public int Column { get; private set; }
 
-    private static System.Text.RegularExpressions.Regex correctRegex = new System.Text.RegularExpressions.Regex("^((([A-F]|[a-f])[0-9])|([0-9]([A-F]|[a-f])))$");
+    private static Regex correctRegex = new Regex("^((([A-F]|[a-f])[0-9])|([0-9]([A-F]|[a-f])))$");
     private const int ROW_COUNT = 6;
     private const int COLUMN_COUNT = 10;
 
@@ -63,9 +63,7 @@ public class ColonySector {
     }
 
     public static bool Validate(string sectorString) {
-        var correct = correctRegex.IsMatch(sectorString);
-        if (!correct) return false;
-        return true;
+        return correctRegex.IsMatch(sectorString);
     }
 
     /// <summary>
